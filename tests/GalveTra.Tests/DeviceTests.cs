@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Xunit;
 
 namespace GalveTra.Tests
@@ -9,25 +8,26 @@ namespace GalveTra.Tests
     {
         const string Home = "https://orders.example/?source_app=APP&utm_source=APP";
 
-        // Starts the app on the stand-in device, feeds it the commands and returns what it printed after the start.
+        // Starts the app on the stand-in device, feeds it the commands and returns the lines that it printed.
         static string[] Run(params string[] commands)
         {
             var output = new StringWriter();
             Android.Device.Run(new StringReader(string.Join("\n", commands)), output);
-            return output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Skip(3).ToArray();
+            return output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
         }
+
+        // What the device printed after the three lines of the start.
+        static string[] RunAfterStart(params string[] commands) => Run(commands)[3..];
 
         [Fact]
         public void StartLoadsHomeAndSetsUpTheWebView()
         {
-            var output = new StringWriter();
-            Android.Device.Run(new StringReader(""), output);
             Assert.Equal(new[]
             {
                 "load " + Home,
                 "permission LocationWhenInUse Granted",
                 $"settings javascript=True geolocation=True database={Android.App.Application.Context.FilesDir.Path} chrome=CustomWebChromeClient",
-            }, output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries));
+            }, Run());
         }
 
         [Fact]
@@ -38,28 +38,28 @@ namespace GalveTra.Tests
                 "start android.intent.action.DIAL tel:+982112345678 NewTask",
                 "start android.intent.action.VIEW https://pay.zibal.example/start/42",
                 "load https://orders.example/cart",
-            }, Run("tap tel:+982112345678", "tap https://pay.zibal.example/start/42", "tap https://orders.example/cart"));
+            }, RunAfterStart("tap tel:+982112345678", "tap https://pay.zibal.example/start/42", "tap https://orders.example/cart"));
         }
 
         [Fact]
         public void DeepLinksOpenOnlyTheHomeOrigin()
         {
             Assert.Equal(new[] { "load https://orders.example/track/7" },
-                Run("link galvetra://https://orders.example/track/7", "link galvetra://https://elsewhere.example/"));
+                RunAfterStart("link galvetra://https://orders.example/track/7", "link galvetra://https://elsewhere.example/"));
         }
 
         [Fact]
         public void KeyboardSetsTheBottomGapOnlyWhenItShowsOrHides()
         {
             Assert.Equal(new[] { "margin 0,0,0,250", "margin 0,0,0,0" },
-                Run("keyboard 200", "keyboard 600", "keyboard 600", "keyboard 0"));
+                RunAfterStart("keyboard 200", "keyboard 600", "keyboard 600", "keyboard 0"));
         }
 
         [Fact]
         public void BackGoesBackInTheWebViewAndKeepsTheAppOpen()
         {
             Assert.Equal(new[] { "load https://orders.example/cart", "load " + Home },
-                Run("tap https://orders.example/cart", "back", "back"));
+                RunAfterStart("tap https://orders.example/cart", "back", "back"));
         }
 
         [Fact]
@@ -70,7 +70,7 @@ namespace GalveTra.Tests
                 "location https://orders.example/ allowed",
                 "location https://elsewhere.example/ denied",
                 "location https://orders.example:8443/ denied",
-            }, Run("locate https://orders.example/", "locate https://elsewhere.example/", "locate https://orders.example:8443/"));
+            }, RunAfterStart("locate https://orders.example/", "locate https://elsewhere.example/", "locate https://orders.example:8443/"));
         }
     }
 }
