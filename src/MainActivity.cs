@@ -35,6 +35,8 @@ namespace GalveTra
             base.OnCreate(savedInstanceState);
             _rootView = Window.DecorView.FindViewById(Android.Resource.Id.Content);
             _rootView.ViewTreeObserver.GlobalLayout += OnGlobalLayout;
+            // A deep link that started the app is routed as one that reaches it while running.
+            OnNewIntent(Intent);
         }
 
         private void OnGlobalLayout(object sender, EventArgs args)

@@ -25,7 +25,9 @@ namespace GalveTra
             webView.Source = HomeUrl;
             webView.Loaded += WebViewOnLoaded;
             webView.Navigating += WebViewOnNavigating;
+#if DEBUG
             Android.Webkit.WebView.SetWebContentsDebuggingEnabled(true);
+#endif
         }
         private async void WebViewOnNavigating(object sender, WebNavigatingEventArgs e)
         {

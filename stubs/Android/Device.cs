@@ -12,9 +12,10 @@ namespace Android
 
         internal static void Print(string line) => output.WriteLine(line);
 
-        public static void Main() => Run(Console.In, Console.Out);
+        public static void Main(string[] args) => Run(Console.In, Console.Out, args.FirstOrDefault());
 
-        public static void Run(TextReader input, TextWriter output)
+        // A link, when given, is the VIEW intent that starts the app, as when a deep link is tapped while it isn't running.
+        public static void Run(TextReader input, TextWriter output, string link = null)
         {
             Device.output = output;
             // Each start is a fresh install: no permission is granted yet.
@@ -25,7 +26,7 @@ namespace Android
             application.OnCreate();
             var activity = (MauiAppCompatActivity)Activator.CreateInstance(
                 types.Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true));
-            activity.Intent = new Intent("android.intent.action.MAIN");
+            activity.Intent = link == null ? new Intent("android.intent.action.MAIN") : new Intent(Intent.ActionView, Net.Uri.Parse(link));
             activity.PerformCreate(null);
             var webView = (Webkit.WebView)((IVisualTreeElement)activity.MauiWindow.Content).GetVisualTreeDescendants().OfType<IWebView>().Single().Handler.PlatformView;
             Print($"settings javascript={webView.Settings.JavaScriptEnabled} geolocation={webView.Settings.GeolocationEnabled} " +

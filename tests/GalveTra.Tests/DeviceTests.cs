@@ -46,6 +46,10 @@ namespace GalveTra.Tests
         {
             Assert.Equal(new[] { "load https://orders.example/track/7" },
                 RunAfterStart("link galvetra://https://orders.example/track/7", "link galvetra://https://elsewhere.example/"));
+            // A deep link that starts the app opens too.
+            var output = new StringWriter();
+            Android.Device.Run(new StringReader(""), output, "galvetra://https://orders.example/track/7");
+            Assert.Contains("load https://orders.example/track/7", output.ToString().Split('\n'));
         }
 
         [Fact]
