@@ -8,13 +8,15 @@ namespace GalveTra.Tests
     {
         const string Home = "https://orders.example/?source_app=APP&utm_source=APP";
 
-        // Starts the app on the stand-in device, feeds it the commands and returns the lines that it printed.
-        static string[] Run(params string[] commands)
+        // Starts the app on the stand-in device, from the link when one is given, feeds it the commands and returns the lines that it printed.
+        static string[] StartFrom(string link, params string[] commands)
         {
             var output = new StringWriter();
-            Android.Device.Run(new StringReader(string.Join("\n", commands)), output);
+            Android.Device.Run(new StringReader(string.Join("\n", commands)), output, link);
             return output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
         }
+
+        static string[] Run(params string[] commands) => StartFrom(null, commands);
 
         // What the device printed after the three lines of the start.
         static string[] RunAfterStart(params string[] commands) => Run(commands)[3..];
@@ -47,9 +49,7 @@ namespace GalveTra.Tests
             Assert.Equal(new[] { "load https://orders.example/track/7" },
                 RunAfterStart("link galvetra://https://orders.example/track/7", "link galvetra://https://elsewhere.example/"));
             // A deep link that starts the app opens too.
-            var output = new StringWriter();
-            Android.Device.Run(new StringReader(""), output, "galvetra://https://orders.example/track/7");
-            Assert.Contains("load https://orders.example/track/7", output.ToString().Split('\n'));
+            Assert.Contains("load https://orders.example/track/7", StartFrom("galvetra://https://orders.example/track/7"));
         }
 
         [Fact]
