@@ -52,8 +52,7 @@ namespace GalveTra
         {
             try
             {
-                PermissionStatus OK_STATE = PermissionStatus.Granted;
-                if (await Microsoft.Maui.ApplicationModel.Permissions.CheckStatusAsync<Microsoft.Maui.ApplicationModel.Permissions.LocationWhenInUse>() != OK_STATE)
+                if (await Microsoft.Maui.ApplicationModel.Permissions.CheckStatusAsync<Microsoft.Maui.ApplicationModel.Permissions.LocationWhenInUse>() != PermissionStatus.Granted)
                     await Microsoft.Maui.ApplicationModel.Permissions.RequestAsync<Microsoft.Maui.ApplicationModel.Permissions.LocationWhenInUse>();
                 // The native WebView is only reachable through the handler once the page has
                 // loaded.
