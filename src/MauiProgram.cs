@@ -25,7 +25,7 @@ namespace GalveTra
                 {
                     // Only ACTION_VIEW intents that carry data are passed on.
                     lifecycle.AddAndroid(android => android
-                        .OnNewIntent((activity, bundle) =>
+                        .OnNewIntent((activity, intent) =>
                         {
                             var action = activity
                                 .Intent
