@@ -4,16 +4,16 @@ namespace GalveTra
 {
     public partial class App : Application
     {
-        /// <summary>
-        /// Only forwards to the base handler. Deep links are routed in MainActivity.OnNewIntent
-        /// instead.
-        /// </summary>
         public App()
         {
             InitializeComponent();
 
             MainPage = new MainPage();
         }
+        /// <summary>
+        /// Only forwards to the base handler. Deep links are routed in MainActivity.OnNewIntent
+        /// instead.
+        /// </summary>
         protected override void OnAppLinkRequestReceived(Uri uri)
         {
             base.OnAppLinkRequestReceived(uri);
